@@ -178,9 +178,10 @@ namespace Example
             var component = go.AddComponent<T>();
             foreach (var (name, value) in fields)
             {
-                FieldInfo field = null;
-                for (var type = typeof(T); field == null; type = type.BaseType ?? throw new MissingFieldException(typeof(T).Name, name))
-                    field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                var type = typeof(T);
+                FieldInfo field;
+                while ((field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) == null)
+                    type = type.BaseType ?? throw new MissingFieldException(typeof(T).Name, name);
                 field.SetValue(component, value);
             }
             return component;
