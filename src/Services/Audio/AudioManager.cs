@@ -22,8 +22,7 @@ namespace Services.Audio
         {
             get
             {
-                float dB;
-                _audioMixer.GetFloat("MusicVolume", out dB);
+                _audioMixer.GetFloat("MusicVolume", out float dB);
                 return Mathf.Pow(10, dB / 20);
             }
         }
@@ -32,8 +31,7 @@ namespace Services.Audio
         {
             get
             {
-                float dB;
-                _audioMixer.GetFloat("SfxVolume", out dB);
+                _audioMixer.GetFloat("SfxVolume", out float dB);
                 return Mathf.Pow(10, dB / 20);
             }
         }
