@@ -97,7 +97,7 @@ namespace Bootstrap
         private void LoadMainMenu()
         {
             // The enum value is used as the build index, so Scene order must match the build list.
-            SceneManager.LoadScene((int)global::Scenes.Scene.MainMenu);
+            SceneManager.LoadScene((int)Scenes.Scene.MainMenu);
         }
         
         private void LoadNextLevel()

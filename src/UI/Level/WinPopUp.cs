@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Rating;
+using Services;
 using Services.LevelProgress;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;
-using ServiceLocator = Services.ServiceLocator;
 
 namespace UI.Level
 {
