@@ -28,10 +28,8 @@ namespace Bootstrap
             var saveLoadService = new SaveLoadService();
             var gameData = saveLoadService.Load();
 
-            var playerProgressService = new PlayerProgressService();
-            // Saved progress replaces the fresh instance; the fresh one is kept only when nothing
-            // was loaded.
-            playerProgressService = gameData != null ? gameData.PlayerProgress : playerProgressService;
+            // Saved progress is used when there is one; a fresh instance only when nothing was loaded.
+            var playerProgressService = gameData != null ? gameData.PlayerProgress : new PlayerProgressService();
             
             ServiceLocator.Instance.Bind(saveLoadService);
             ServiceLocator.Instance.Bind(playerProgressService);
